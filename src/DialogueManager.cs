@@ -21,7 +21,7 @@ public class Textos
 
 }
 /// <summary>
-/// Textos are the phrases in order. ids is read both at idActual and at the running phrase count,
+/// Textos are the phrases in order. ids is read both at idActual and at this dialogue's phrase count,
 /// so it needs an entry for each. Election true shows choice entry 1 when the phrases run out.
 /// </summary>
 [System.Serializable]
@@ -95,6 +95,7 @@ public class DialogueManager : MonoBehaviour
     {
        
         dialogos.Clear();
+        CounFrases = 0;
         Debug.Log(dialogos.Count);
         foreach (string frase in dialogo.Textos)
         {
@@ -188,8 +189,8 @@ public class DialogueManager : MonoBehaviour
         MaxbuttonManager.instancia.DesactivarById(0);
     }
     /// <summary>
-    /// Both sprites come from ids[idActual]. The highlighted side comes from ids[CounFrases]: the
-    /// speaker gets alpha 1 and the other 0.5.
+    /// Both sprites come from ids[idActual]. The highlighted side comes from ids[CounFrases], which
+    /// IniciarDialogo resets: the speaker gets alpha 1 and the other 0.5.
     /// </summary>
     public  void ImagenesDialogo(Dialogue d)
    
