@@ -215,9 +215,10 @@ namespace UnityEngine
             SceneManagement.SceneManager.active = default;
         }
 
-        static List<T> Live<T>() where T : Component =>
+        // The components of active objects; of behaviours, the enabled ones unless evenDisabled.
+        static List<T> Live<T>(bool evenDisabled = false) where T : Component =>
             objects.Where(o => !o.destroyed && o.activeSelf).SelectMany(o => o.components.OfType<T>())
-                .Where(c => !c.destroyed && (c is not Behaviour b || b.enabled)).ToList();
+                .Where(c => !c.destroyed && (evenDisabled || c is not Behaviour b || b.enabled)).ToList();
 
         /// <summary>One frame: Awake and Start where due, triggers, Update, coroutines, LateUpdate.</summary>
         public static void Step(float deltaTime)
@@ -229,7 +230,7 @@ namespace UnityEngine
             objects.RemoveAll(o => o.destroyed);
             coroutines.RemoveAll(c => c.done || c.owner.destroyed);
 
-            foreach (var b in objects.Where(o => !o.destroyed && o.activeSelf).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList())
+            foreach (var b in Live<MonoBehaviour>(evenDisabled: true))
                 if (!b.awoken && !b.destroyed) { b.awoken = true; b.Send("Awake"); }
             foreach (var b in Live<MonoBehaviour>())
                 if (!b.started) { b.started = true; b.Send("Start"); }
