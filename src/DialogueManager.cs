@@ -147,7 +147,8 @@ public class DialogueManager : MonoBehaviour
 
     float esperarcada)
     {
-        texto.text = "";
+        if (texto != null)
+            texto.text = "";
         foreach (char c in oracionCompletada.ToCharArray())
         {
             if (texto != null)

@@ -115,7 +115,7 @@ public class UIManager : MonoBehaviour
                 yield return null;
                 count -= Time.deltaTime;
             }
-            button_CanvasGroup.CanvasTurnOn();
+            button_CanvasGroup.CanvasTurnOff();
         }
         else
         {
@@ -139,7 +139,7 @@ public class UIManager : MonoBehaviour
                 yield return null;
                 count -= Time.deltaTime;
             }
-            buttonsCanvasGroup.CanvasTurnOn();
+            buttonsCanvasGroup.CanvasTurnOff();
         }
 
        

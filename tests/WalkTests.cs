@@ -75,6 +75,7 @@ public class WalkTests
 
         scene.Command("Canvas MarkOption 2");
         scene.Until(() => scene.dialoguePanel.alpha == 0);
+        Assert.Equal((0f, false), (scene.button_CanvasGroup.alpha, scene.button_CanvasGroup.interactable));
         scene.ToStop(1);
         Assert.Equal(4, scene.player.transform.position.x);
         scene.Wait(5);
@@ -102,6 +103,7 @@ public class WalkTests
         Assert.Equal(0, scene.lastMessage.alpha);
         scene.Wait(0.2f);
         Assert.Equal(1, scene.lastMessage.alpha);
+        Assert.Equal((0f, false), (scene.buttonsCanvasGroup.alpha, scene.buttonsCanvasGroup.interactable));
         Assert.Equal(option == 0 ? "You stay with the music." : "You walk on alone.", scene.lastMessageTxt.text);
         Assert.Equal(14, scene.player.transform.position.x);
     }
