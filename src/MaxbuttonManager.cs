@@ -44,9 +44,9 @@ public class MaxbuttonManager : MonoBehaviour
     {
         desactivateInStart[idToDesactive].SetActive(false);
     }
-    public void ACtivarById(int idToDesactive)
+    public void ACtivarById(int idToActive)
     {
-        desactivateInStart[idToDesactive].SetActive(true);
+        desactivateInStart[idToActive].SetActive(true);
     }
 
 }
