@@ -227,7 +227,7 @@ public class DialogueManager : MonoBehaviour
         MaxbuttonManager.instancia.ACtivarById(2);
        
       
-            finalThislvlOption.textofinal.text = finalThislvlOption.TextoFinal[idEleccion-1].ToString();
+            finalThislvlOption.textofinal.text = finalThislvlOption.TextoFinal[idEleccion-1];
         finalThislvlOption.imagenFinal.sprite = finalThislvlOption.spritefinal[idEleccion-1];
        
     }
